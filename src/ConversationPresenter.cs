@@ -30,6 +30,7 @@ public class ConversationPresenter : MonoBehaviour
         _conversationUI.StartConversation(playerName, otherCharacter);
         // The data must not be empty, because index 0 is read right away.
         _conversationUI.SetConversationInfo(_dataConversations[_currentIndexConversation], TouchScreen);
+        _conversationUINoCanvas.SetConversationInfo(_dataConversations[_currentIndexConversation]);
     }
 
     /// <summary>
@@ -57,10 +58,12 @@ public class ConversationPresenter : MonoBehaviour
             // as over.
             _isInConversation = false;
             _conversationUI.EndConversation();
+            _conversationUINoCanvas.EndConversation();
             _onEndConversation?.Invoke();
             return;
         }
         
         _conversationUI.SetConversationInfo(_dataConversations[_currentIndexConversation],TouchScreen);
+        _conversationUINoCanvas.SetConversationInfo(_dataConversations[_currentIndexConversation]);
     }
 }
