@@ -92,11 +92,11 @@ public static class Scenes
         Set(initializator, "_characterDetector", detector);
         Set(bonfire, "_initializatorScene", initializator);
 
-        List<Transform> Spots(string name, int count) => Enumerable.Range(0, count).Select(i => new GameObject(name + i) { transform = { position = new Vector3(i * 3, 4) } }.transform).ToList();
+        List<Transform> Row(string name, int count, float y) => Enumerable.Range(0, count).Select(i => new GameObject(name + i) { transform = { position = new Vector3(i * 3, y) } }.transform).ToList();
         List<Animator> torches = Enumerable.Range(0, 3).Select(i => new GameObject("Torch" + i).AddComponent<Animator>()).ToList();
         torches.ForEach(torch => torch.enabled = false);
-        Set(new GameObject("Decor").AddComponent<RandomArtScenary>(), "_scenaryTorches", torches.Select(t => t.gameObject).ToList(), "_scenarySpots", Spots("Spot", 4),
-            "_artScenary", Spots("Art", 2), "_torchAnimators", torches);
+        Set(new GameObject("Decor").AddComponent<RandomArtScenary>(), "_scenaryTorches", torches.Select(t => t.gameObject).ToList(), "_scenarySpots", Row("Spot", 4, 4),
+            "_artScenary", Row("Art", 2, 0), "_torchAnimators", torches);
         new GameObject("Quit").AddComponent<QuitGameOnKeypress>();
         new GameObject("Camera").AddComponent<ResolutionCamera>();
     }
