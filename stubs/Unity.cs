@@ -180,7 +180,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         private bool _activeSelf = true;
         public Transform transform { get; private set; }
-        public bool activeSelf => _activeSelf;
         public bool activeInHierarchy => _activeSelf && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         /// <summary>
@@ -345,7 +344,6 @@ namespace UnityEngine
         public bool enabled = true;
         public bool flipX;
         public int sortingOrder;
-        public Sprite sprite;
     }
 
     public class AudioSource : Behaviour
@@ -389,8 +387,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        private static System.Random _random = new();
-        public static void InitState(int seed) => _random = new System.Random(seed);
+        private static readonly System.Random _random = new();
         public static float Range(float minInclusive, float maxInclusive) => minInclusive + (float)_random.NextDouble() * (maxInclusive - minInclusive);
         public static int Range(int minInclusive, int maxExclusive) => _random.Next(minInclusive, maxExclusive);
     }
