@@ -20,7 +20,7 @@ public static class Scenes
     /// <summary>
     /// Sets serialized fields, given as name and value pairs.
     /// </summary>
-    static T Set<T>(T component, params object[] fields)
+    public static T Set<T>(T component, params object[] fields)
     {
         for (int i = 0; i < fields.Length; i += 2)
         {

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Ink;
 using NUnit.Framework;
 using TMPro;
@@ -163,10 +162,7 @@ public class RuleTests
     {
         Load("Level_Day_1");
         SceneryCreator creator = GameObject.FindObjectOfType<SceneryCreator>();
-        foreach (string weight in new[] { "_weightRocks", "_weightCacti", "_weightBranches", "_weightExtras", "_soilWeight" })
-        {
-            typeof(SceneryCreator).GetField(weight, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(creator, 0);
-        }
+        Scenes.Set(creator, "_weightRocks", 0, "_weightCacti", 0, "_weightBranches", 0, "_weightExtras", 0, "_soilWeight", 0);
         int Grass() => Engine.objects.Count(o => o.name == "Grass(Clone)");
         int grassBefore = Grass();
         Engine.Call(creator, "Start");
