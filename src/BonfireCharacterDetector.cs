@@ -39,8 +39,15 @@ public class BonfireCharacterDetector : MonoBehaviour
             if(Input.GetKeyDown(KeyCode.A))
             {
                 // Each started conversation raises _counter, so repeated presses go through the
-                // partners in list order.
-                StartConversation(_counter%_conversationPartners.Count);
+                // partners in list order, passing over those hidden because they are dead.
+                for (int tries = 0; tries < _conversationPartners.Count; tries++, _counter++)
+                {
+                    if (_conversationPartners[_counter%_conversationPartners.Count].gameObject.activeInHierarchy)
+                    {
+                        StartConversation(_counter%_conversationPartners.Count);
+                        break;
+                    }
+                }
             }
         }
     }

@@ -10,8 +10,8 @@ public class FleetingParticles : MonoBehaviour
 
     private void Start()
     {
-        Invoke("StopParticles", 27);
-        Destroy(gameObject, 20);
+        Invoke("StopParticles", 20);
+        Destroy(gameObject, 27);
     }
 
     private void Update()

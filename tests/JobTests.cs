@@ -115,6 +115,7 @@ public class JobTests
         string folder = NewFolder();
         string[] first = Play(folder, ToDayOne.Concat(new[] { "move Cubano 0 -15", "move Clara 0 31", "key Escape" }).ToArray());
         Assert.That(first[0], Does.Contain("travellers: Clara 100, Cubano 100, Ecuatoriano 100, Venezolano 100, Colombiano 100, Nicaraguense_1 100, Nicaraguense_2 100"));
+        Assert.That(Play(folder, "wait 6", "key A")[^1], Does.Contain("Venezolano (right)"), "A passes over the dead Cubano");
         string[] second = Play(folder, "click Cubano", "wait 6", "click Fire", "yes", "wait 1.1", "move Clara 0 31", "wait 6", "click Fire", "yes", "wait 1.1");
         Assert.That(second[0], Does.Contain("title: Segunda noche...").And.Contain("Cubano dead").And.Contain("error: nothing named Cubano"));
         Assert.That(second[^5], Does.Contain("title: Tercera noche..."));
