@@ -17,7 +17,7 @@ public class EndOfLevel : MonoBehaviour
 
     private void Start()
     {
-        _player = GameObject.FindWithTag("Player").transform;
+        _player = GameObject.FindWithTag(Tags.PLAYER).transform;
     }
 
     private void Update()

@@ -37,7 +37,7 @@ public class Snake : MonoBehaviour
     {
         if (!_biteOnce)
         {
-            if (collision.tag == "Follower" || collision.tag == "Player")
+            if (collision.tag == Tags.FOLLOWER || collision.tag == Tags.PLAYER)
             {
                 _biteOnce = true;
                 // The biter must carry a CharacterStatusController.
