@@ -105,24 +105,24 @@ public class ConversationUI : MonoBehaviour
         _rightCharacterNameBG.SetActive(!isLeft);
     }
 
-    protected virtual void SetPortraits(bool isLeft, string portraidID, DataConversation.CharacterFeeling feeling)
+    protected virtual void SetPortraits(bool isLeft, string portraitID, DataConversation.CharacterFeeling feeling)
     {
-        HighlightPortrait(isLeft ? _leftPortrait : _rightPortrait, portraidID, feeling);
+        HighlightPortrait(isLeft ? _leftPortrait : _rightPortrait, portraitID, feeling);
         // The listener keeps its current sprite and is only dimmed and shrunk.
         OvershadowPortrait(isLeft ? _rightPortrait : _leftPortrait);
     }
 
-    private void HighlightPortrait(Image portrait, string portraidID, DataConversation.CharacterFeeling feeling)
+    private void HighlightPortrait(Image portrait, string portraitID, DataConversation.CharacterFeeling feeling)
     {
-        ChangeSprite(portrait, portraidID, feeling);
+        ChangeSprite(portrait, portraitID, feeling);
         portrait.color = _highlightColor;
         // Full scale is restored, since this portrait may have been shrunk on an earlier line.
         portrait.rectTransform.localScale = Vector3.one;
     }
 
-    private void ChangeSprite(Image portrait, string portraidID, DataConversation.CharacterFeeling feeling)
+    private void ChangeSprite(Image portrait, string portraitID, DataConversation.CharacterFeeling feeling)
     {
-        portrait.sprite = _portraitData.GetPortraitByIdAndFeeling(portraidID, feeling);
+        portrait.sprite = _portraitData.GetPortraitByIdAndFeeling(portraitID, feeling);
     }
 
     private void OvershadowPortrait(Image portrait)

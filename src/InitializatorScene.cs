@@ -109,7 +109,7 @@ public class InitializatorScene : MonoBehaviour
         // Travellers, inventory and all data are saved on every night start, even when the night
         // did not change.
         TravellersGroup.Instance.SaveDataTravellers();
-        Inventory.Instance.SaveInvetory();
+        Inventory.Instance.SaveInventory();
         SaveManager.Instance.SaveAllData();
         return night;
 

@@ -27,7 +27,7 @@ public class Inventory
     {
         _items = SaveManager.Instance.GetObject(SaveKeys.KEY_INVENTORY) as List<Item> ?? new List<Item>();
     }
-    public void SaveInvetory()
+    public void SaveInventory()
     {
         SaveManager.Instance.SaveObject(SaveKeys.KEY_INVENTORY, _items);
     }

@@ -12,7 +12,7 @@ public class PortraitsData : ScriptableObject
     public UnityEngine.Sprite GetPortraitByIdAndFeeling(string name, DataConversation.CharacterFeeling feeling)
     {
         // The first entry with a matching name wins, so any later duplicate is never used.
-        PortraitData dataCharacter = _data.Find((X) => X.name == name);
+        PortraitData dataCharacter = _data.Find(x => x.name == name);
         if (dataCharacter != null)
         {
             switch (feeling)

@@ -26,12 +26,12 @@ public class RandomArtScenary : MonoBehaviour
             _scenaryTorches[i].SetActive(false);
         }
 
-        var torchesAvaliable = _scenaryTorches;
+        var torchesAvailable = _scenaryTorches;
         for (int i = 0; i < numberOfTorches; i++)
         {
-            int randomIndex = Random.Range(0, torchesAvaliable.Count);
-            torchesAvaliable[randomIndex].SetActive(true);
-            torchesAvaliable.RemoveAt(randomIndex);
+            int randomIndex = Random.Range(0, torchesAvailable.Count);
+            torchesAvailable[randomIndex].SetActive(true);
+            torchesAvailable.RemoveAt(randomIndex);
 
         }
     }
@@ -39,12 +39,12 @@ public class RandomArtScenary : MonoBehaviour
     {
         // Each picked spot is removed, so no two art pieces share a spot; there must be at least
         // as many spots as art pieces.
-        var spotsAvaliable = _scenarySpots;
+        var spotsAvailable = _scenarySpots;
         for (int i = 0; i < _artScenary.Count; i++)
         {
-            int randomIndex = Random.Range(0, spotsAvaliable.Count);
-            _artScenary[i].position = spotsAvaliable[randomIndex].position;
-            spotsAvaliable.RemoveAt(randomIndex);
+            int randomIndex = Random.Range(0, spotsAvailable.Count);
+            _artScenary[i].position = spotsAvailable[randomIndex].position;
+            spotsAvailable.RemoveAt(randomIndex);
         }
     }
 

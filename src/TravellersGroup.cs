@@ -23,8 +23,8 @@ public class TravellersGroup
         // all seven keys together.
         if (SaveManager.Instance.HasKeyObject(CharacterID.Player.ToString()))
         {
-            List<CharacterStatusSaveData> _characterSaveDatas = GetSaveDataBySaveData();
-            foreach (var item in _characterSaveDatas)
+            List<CharacterStatusSaveData> characterSaveDatas = GetSaveDataOfTravellers();
+            foreach (var item in characterSaveDatas)
             {
                 if (item.id == CharacterID.Player)
                     _player = new CharacterStatus(item.id, item.mood, item.hunger, item.thirst, item.health, item.social, item.isSick, item.isAlive);
@@ -53,7 +53,7 @@ public class TravellersGroup
         // the load branch.
         SaveDataTravellers();
     }
-    private List<CharacterStatusSaveData> GetSaveDataBySaveData()
+    private List<CharacterStatusSaveData> GetSaveDataOfTravellers()
     {
         List<CharacterStatusSaveData> characterSaveDatas = new()
         {
@@ -150,29 +150,29 @@ public class TravellersGroup
     public List<CharacterStatus> GetAllTravellers() => _allTravellers;
     private void ProvideItemToGroup(Inventory.Item item)
     {
-        List<CharacterStatus> _alivePlayers = _allTravellers.FindAll(x => x.IsAlive);
+        List<CharacterStatus> aliveTravellers = _allTravellers.FindAll(x => x.IsAlive);
         // Integer division splits 100 evenly and drops the remainder: 7 alive gives 14 each, 3
         // alive gives 33. At least one living traveller is required, since a count of zero throws
         // DivideByZeroException.
-        int o_Amount = 100 / _alivePlayers.Count;
-        foreach (var traveller in _alivePlayers)
+        int amount = 100 / aliveTravellers.Count;
+        foreach (var traveller in aliveTravellers)
         {
-            traveller.ProvideItem(item, o_Amount);
+            traveller.ProvideItem(item, amount);
         }
     }
     private void ProvideItemToSickTraveller(Inventory.Item item)
     {
         // Guarantees the list below is non-empty, so index 0 is valid.
         if (!AreThereSickTravelers()) return;
-        List<CharacterStatus> _aliveSickTravellers = _allTravellers.FindAll(x => x.IsSick);
-        CharacterStatus o_Sicktraveller = _aliveSickTravellers[0];
+        List<CharacterStatus> sickTravellers = _allTravellers.FindAll(x => x.IsSick);
+        CharacterStatus sickTraveller = sickTravellers[0];
         // The lowest health wins. On a tie the earlier entry keeps it, so the player comes first.
-        for (int i = 1; i < _aliveSickTravellers.Count; i++)
+        for (int i = 1; i < sickTravellers.Count; i++)
         {
-            if (_aliveSickTravellers[i].Health < o_Sicktraveller.Health)
-                o_Sicktraveller = _aliveSickTravellers[i];
+            if (sickTravellers[i].Health < sickTraveller.Health)
+                sickTraveller = sickTravellers[i];
         }
-        o_Sicktraveller.ProvideItem(item, 100f);
+        sickTraveller.ProvideItem(item, 100f);
     }
 
 }
