@@ -20,7 +20,7 @@ public class CameraFollow : MonoBehaviour
    
     private void Update()
     {
-        if (Vector2.SqrMagnitude((Vector2)(target.position - transform.position)) > squareStopDistance)
+        if (Vector2.SqrMagnitude(target.position - transform.position) > squareStopDistance)
         {
             // Closes the fraction cameraSpeed * deltaTime of the gap each frame and keeps the
             // camera's own z.

@@ -71,10 +71,8 @@ public class ConversationPartner : MonoBehaviour
     {
         // Off during a random wait of 0.1 to 1 second, then on at a random speed of 0.5 to 1.5.
         _partnerAnimator.enabled = false;
-        float deltaTime = UnityEngine.Random.Range(0.1f, 1f);
-        yield return new UnityEngine.WaitForSeconds(deltaTime);
-        float speedRandom = UnityEngine.Random.Range(0.5f, 1.5f);
-        _partnerAnimator.speed = speedRandom;
+        yield return new WaitForSeconds(UnityEngine.Random.Range(0.1f, 1f));
+        _partnerAnimator.speed = UnityEngine.Random.Range(0.5f, 1.5f);
         _partnerAnimator.enabled = true;
     }
 }

@@ -34,8 +34,7 @@ public class InitializatorScene : MonoBehaviour
     private IEnumerator ShowAnimation()
     {
         _blackWallNightMessage.SetActive(true);
-        Color initialColor = Color.white;
-        initialColor = new Color(initialColor.r, initialColor.g, initialColor.b, 0);
+        Color initialColor = new Color(Color.white.r, Color.white.g, Color.white.b, 0);
         _nightMessage.color = initialColor;
 
         Color targetColor = new Color(initialColor.r, initialColor.g, initialColor.b, 1f);

@@ -9,7 +9,7 @@ public class PortraitsData : ScriptableObject
     /// Returns the sprite for a name and mood; it logs an error and returns null when the name is
     /// unknown or the mood is None.
     /// </summary>
-    public UnityEngine.Sprite GetPortraitByIdAndFeeling(string name, DataConversation.CharacterFeeling feeling)
+    public Sprite GetPortraitByIdAndFeeling(string name, DataConversation.CharacterFeeling feeling)
     {
         // The first entry with a matching name wins, so any later duplicate is never used.
         PortraitData dataCharacter = _data.Find(x => x.name == name);

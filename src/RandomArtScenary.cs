@@ -54,11 +54,9 @@ public class RandomArtScenary : MonoBehaviour
         {
             // Each torch gets its own speed between 0.8 and 1.2 and starts up to 0.5 seconds after
             // the one before.
-            float randomSpeed = Random.Range(0.8f, 1.2f);
-            _torchAnimators[i].speed = randomSpeed;
+            _torchAnimators[i].speed = Random.Range(0.8f, 1.2f);
             _torchAnimators[i].enabled = true;
-            float timeForNextTorch = Random.Range(0,0.5f);
-            yield return new WaitForSeconds(timeForNextTorch);
+            yield return new WaitForSeconds(Random.Range(0,0.5f));
         }
     }
 }

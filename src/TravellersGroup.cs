@@ -55,7 +55,7 @@ public class TravellersGroup
     }
     private List<CharacterStatusSaveData> GetSaveDataOfTravellers()
     {
-        List<CharacterStatusSaveData> characterSaveDatas = new()
+        return new List<CharacterStatusSaveData>()
         {
             GetDataByID(CharacterID.Player.ToString()),
             GetDataByID(CharacterID.Cubano.ToString()),
@@ -65,7 +65,6 @@ public class TravellersGroup
             GetDataByID(CharacterID.Nicaraguense_1.ToString()),
             GetDataByID(CharacterID.Nicaraguense_2.ToString())
         };
-        return characterSaveDatas;
     }
     private CharacterStatusSaveData GetDataByID(string characterId)
     {
@@ -85,8 +84,7 @@ public class TravellersGroup
     }
     public void SaveDataTravellers()
     {
-        List<CharacterStatusSaveData> characterStatus = GenerateDataFromTravellers();
-        foreach (var character in characterStatus)
+        foreach (var character in GenerateDataFromTravellers())
         {
             SaveManager.Instance.SaveObject(character.id.ToString(), character);
         }
