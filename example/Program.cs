@@ -1,4 +1,4 @@
-// The start: plays Unity's part. It loads the scenes, runs the frames at a fixed time step and
+// Plays Unity's part. It loads the scenes, runs the frames at a fixed time step and
 // passes on a player's commands, one a line on standard input, then prints what the player sees.
 using System;
 using System.Globalization;

@@ -5,8 +5,8 @@ using System.Linq;
 using NUnit.Framework;
 
 /// <summary>
-/// One test a job of shared/JOBS.md: the example program is started in a folder, given a player's
-/// commands, and what it prints is read.
+/// One test for each thing the game does: the example program is started in a folder, given a
+/// player's commands, and what it prints is read.
 /// </summary>
 public class JobTests
 {

@@ -7,7 +7,7 @@ using TMPro;
 using UnityEngine;
 
 /// <summary>
-/// The rules the jobs rest on, through src/'s classes in the scenes the example program builds.
+/// The rules the game rests on, through src/'s classes in the scenes the example program builds.
 /// </summary>
 public class RuleTests
 {
